@@ -30,6 +30,7 @@ public class GameStart : MonoBehaviour {
 
     public void PlaySound()
     {
+        AudioSource.PlayClipAtPoint(Sound_Touch, transform.position);
     }
 
     // Update is called once per frame
