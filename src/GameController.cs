@@ -75,6 +75,7 @@ public partial class GameController : MonoBehaviour {
         reviveRot = PlayerVehicle[playerindex].transform.rotation;
         // Level time limit in seconds, counted down by frame time.
         interval = mytime[indexLevel];
+        UIHandler.levelup = false;
     }
 	
 	// Update is called once per frame

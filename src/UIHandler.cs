@@ -95,6 +95,7 @@ public class UIHandler : MonoBehaviour
 
     public void Success()
     {
+        GameController.ins.isTimerRunning = false;
         StartCoroutine(Success_Cor());
         levelup = true;
     }
