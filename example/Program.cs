@@ -66,14 +66,16 @@ public static class Host {
 
     /// <summary>An object of the scene by name, shown or not.</summary>
     public static GameObject Find(string name) {
-        return Engine.objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no object " + name);
+        return Named(name) ?? throw new ArgumentException("no object " + name);
     }
+
+    static GameObject Named(string name) { return Engine.objects.FirstOrDefault(o => o.name == name); }
 
     static object Arg(string text) {
         if (bool.TryParse(text, out var flag)) return flag;
         if (int.TryParse(text, out var number)) return number;
         if (float.TryParse(text, out var real)) return real;
-        return (object)Engine.objects.FirstOrDefault(o => o.name == text) ?? text;
+        return (object)Named(text) ?? text;
     }
 
     /// <summary>The active vehicle reaches the object and touches it.</summary>

@@ -108,7 +108,6 @@ public class GameObject : Object {
         Engine.objects.Add(this);
     }
 
-    public bool activeSelf { get { return active; } }
     public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
     public void SetActive(bool value) {
@@ -135,8 +134,6 @@ public class GameObject : Object {
     }
 
     public bool CompareTag(string tag) { return this.tag == tag; }
-
-    public static GameObject Find(string name) { return Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name); }
 
     public static GameObject FindGameObjectWithTag(string tag) { return Engine.objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag); }
 
