@@ -21,8 +21,7 @@ public class PlayerController : MonoBehaviour {
             UIHandler.ins.Success();
         }
 
-        // && binds before ||, so isCompleted only gates the spikes test, not failPoint.
-        if(trig.gameObject.CompareTag("failPoint") || trig.gameObject.CompareTag("spikes") && !isCompleted)
+        if((trig.gameObject.CompareTag("failPoint") || trig.gameObject.CompareTag("spikes")) && !isCompleted)
         {
             UIHandler.ins.ShowRevive();
         }
@@ -43,7 +42,7 @@ public class PlayerController : MonoBehaviour {
     void OnCollisionEnter(Collision trig)
     {
         // Solid hazards offer a revive on contact, just as trigger hazards do.
-        if (trig.gameObject.CompareTag("failPoint") || trig.gameObject.CompareTag("spikes"))
+        if ((trig.gameObject.CompareTag("failPoint") || trig.gameObject.CompareTag("spikes")) && !isCompleted)
         {
             UIHandler.ins.ShowRevive();
         }

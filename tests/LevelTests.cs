@@ -92,7 +92,9 @@ public class LevelTests : Play {
         Assert.True(Shown("SuccessPanel"));
         Assert.True(Get<Animator>("SuccessAnimation").enabled);
         Assert.False(Get<Rigidbody>("Vehicle0").isKinematic);
-        Do("hit Spikes1");
+        Do("hit Spikes1", "hit FailPoint1");
+        Get<Collider>("FailPoint1").isTrigger = true;
+        Do("hit FailPoint1");
         Assert.False(Shown("RevivePanel"));
         Do("wait 1.5");
         Assert.True(Get<Rigidbody>("Vehicle0").isKinematic);
