@@ -9,8 +9,8 @@ public partial class GameController : MonoBehaviour {
     /// </summary>
     public static GameController ins;
 
-    [HeaderAttribute("Game Levels")]
-    [SpaceAttribute(10)]
+    [Header("Game Levels")]
+    [Space(10)]
     public GameObject[] PlayerVehicle;
     public GameObject[] startPoint;
     public GameObject[] levels;
@@ -20,8 +20,8 @@ public partial class GameController : MonoBehaviour {
     public int playerindex;
 
 
-    [HeaderAttribute("Time Intervals")]
-    [SpaceAttribute(10)]
+    [Header("Time Intervals")]
+    [Space(10)]
     public int[] mytime;
     public Text timeText;
 
@@ -37,11 +37,11 @@ public partial class GameController : MonoBehaviour {
     [HideInInspector]
     public bool levelFail;
 
-    [HeaderAttribute("Camera and Controlls")]
-    [SpaceAttribute(10)]
+    [Header("Camera and Controlls")]
+    [Space(10)]
     public GameObject BikeControlls;
 
-    [HeaderAttribute("Game Score")]
+    [Header("Game Score")]
 
     public int lavelScore = 500;
     // Use this for initialization
