@@ -231,26 +231,22 @@ public class UIHandler : MonoBehaviour
     {
         // The remaining time is truncated toward zero, so 12.9 s left adds 12 coins to the level
         // score.
-        int scoreValue = GameController.ins.lavelScore + (int)GameController.ins.remainingTime;
-
-        return scoreValue;
+        return GameController.ins.lavelScore + (int)GameController.ins.remainingTime;
     }
 
-    int TT(int percentage)
+    int PercentOfTotalTime(int percentage)
     {
         // Multiplies before dividing so integer division does not drop the fraction early; e.g. a
         // 120 s limit at 25 percent gives 3000 / 100 = 30.
-        int timeTotal = GameController.ins.mytime[PlayerData.GetLevelIndex()] * percentage / 100;
-        return timeTotal;
+        return GameController.ins.mytime[PlayerData.GetLevelIndex()] * percentage / 100;
     }
 
-    public int RT()
+    public int RemainingTimePercent()
     {
         // The division is done in float before scaling, so it yields a whole percentage; e.g. 30 s
         // left of a 120 s limit gives 25. Integer division first would give 0 for anything under
         // the full limit.
-        int remTime = (int)(GameController.ins.remainingTime / GameController.ins.mytime[PlayerData.GetLevelIndex()] * 100);
-        return remTime;
+        return (int)(GameController.ins.remainingTime / GameController.ins.mytime[PlayerData.GetLevelIndex()] * 100);
     }
 
     public void RemoveAds()

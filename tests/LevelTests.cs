@@ -100,7 +100,7 @@ public class LevelTests : Play {
         Assert.True(Get<Rigidbody>("Vehicle0").isKinematic);
         Assert.Equal("559", Text("SuccessCoins"));
         Assert.Equal(559, PlayerData.GetCurrency());
-        Assert.Equal(98, Get<UIHandler>("UI").RT());
+        Assert.Equal(98, Get<UIHandler>("UI").RemainingTimePercent());
     }
 
     [Fact]
