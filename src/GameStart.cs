@@ -36,8 +36,7 @@ public class GameStart : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // Read every frame, so currency changes show without any event.
-        int score = PlayerData.GetCurrency();
-        totalScore.text = score.ToString();
+        totalScore.text = PlayerData.GetCurrency().ToString();
 
         // GetKey is true every frame the key is held, so Exit repeats while Escape is down.
         if (Input.GetKey(KeyCode.Escape))
